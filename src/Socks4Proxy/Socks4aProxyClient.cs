@@ -7,7 +7,7 @@ namespace Limilabs.Proxy.Socks4Proxy
     /// SOCKS4a variant: differs only in the request it writes, which can carry a host name for the
     /// proxy to resolve instead of an IPv4 address.
     /// </summary>
-    class Socks4aProxyClient : Socks4ProxyClient
+    public class Socks4aProxyClient : Socks4ProxyClient
     {
         #region Constructors
 

@@ -1,0 +1,7 @@
+namespace Limilabs.Proxy.HttpProxy.Constants
+{
+    enum HttpResponseCode
+    {
+        OK = 200
+    }
+}
